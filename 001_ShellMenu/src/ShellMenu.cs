@@ -42,7 +42,7 @@ namespace ShellMenu
             var item2 = e.Menu.InsertItem("Decrypt with EE", CommandLineActions.Decrypt.ToString(), "", 2);
             item2.OwnerDraw = true;
 
-            var item3 = e.Menu.InsertItem("Shred with EE", CommandLineActions.ShredFile.ToString(), "", 3);
+            var item3 = e.Menu.InsertItem("Shred with EE", CommandLineActions.Shred.ToString(), "", 3);
             item3.OwnerDraw = true;
 
             var sep2 = e.Menu.InsertItem("Separator", "sep2", "", 4);
@@ -89,7 +89,7 @@ namespace ShellMenu
         {
             var verb = (CommandLineActions)Enum.Parse(typeof(CommandLineActions), e.MenuItem.Verb, true);
 
-            if (verb == CommandLineActions.ShredFile)
+            if (verb == CommandLineActions.Shred)
             {
                 DrawIconForMenuItem(e, ShredFileIconResourceName);
             }
