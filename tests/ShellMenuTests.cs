@@ -1,8 +1,13 @@
+using System;
 using System.Drawing;
+using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
+using JalviVel.Common;
 using LogicNP.EZShellExtensions;
 using Microsoft.Win32;
+using ShellMenuData;
 using Xunit;
 
 public class ShellMenuTests
@@ -62,5 +67,43 @@ public class ShellMenuTests
                 Assert.Equal("{e980f12b-99f4-4395-bac1-72aa0dc4cc80}", handler.GetValue(""));
         ShellMenu.ShellMenu.UnRegister(typeof(ShellMenu.ShellMenu));
         Assert.All(keys, key => Assert.Null(Registry.CurrentUser.OpenSubKey(key)));
+    }
+
+    [Fact]
+    public void CommandSavesItsRecordAndAFailedStartAnswersFalse()
+    {
+        string appPath = ShellMenu.ShellMenu.AppPath;
+        ShellMenu.ShellMenu.AppPath = Path.Combine(Path.GetTempPath(), "no-encrypt-here");
+        try
+        {
+            extension.Initialize("/tmp/a.txt", "/tmp/b.ee");
+            Assert.False(extension.ExecuteMenuItem(Item("Shred")));
+        }
+        finally
+        {
+            ShellMenu.ShellMenu.AppPath = appPath;
+        }
+        ShellMenuDataRec rec = null;
+        ShellMenuDataManager.Load(ref rec);
+        Assert.Equal(CommandLineActions.Shred, rec.Action);
+        Assert.Equal(new[] { "/tmp/a.txt", "/tmp/b.ee" }, rec.InputFiles);
+    }
+
+    [Fact]
+    public void CommandStartsEncryptBesideTheDll()
+    {
+        // Mono takes encrypt.exe's folder from before the backslash of AppPath + @"\encrypt.exe":
+        // MONO_PATH lets it find ShellMenuData.dll beside it.
+        Environment.SetEnvironmentVariable("MONO_PATH", ShellMenu.ShellMenu.AppPath);
+        extension.Initialize("/tmp/a.txt");
+        Assert.True(extension.ExecuteMenuItem(Item("Encrypt")));
+        // encrypt.exe loads the record, and loading deletes its file.
+        Assert.True(SpinWait.SpinUntil(() => !File.Exists(Path.GetTempPath() + "\\EEShellMenuDataFile.dat"), 20000));
+    }
+
+    [Fact]
+    public void SeparatorAnswersFalse()
+    {
+        Assert.False(extension.ExecuteMenuItem(Item("sep1")));
     }
 }

@@ -20,7 +20,7 @@ namespace ShellMenu
         {
         }
 
-        public static string AppPath = Path.GetDirectoryName(Assembly.GetAssembly(typeof(ShellMenu)).CodeBase);
+        public static string AppPath = Path.GetDirectoryName(Assembly.GetAssembly(typeof(ShellMenu)).Location);
 
         private const string EncryptIconResourceName = "EncryptIcon";
         private const string ShredFileIconResourceName = "ShredIcon";
