@@ -53,7 +53,7 @@ public class ShellMenuTests
             extension.DrawMenuItem(item, graphics, new Rectangle(0, 10, 200, size.Height));
             Assert.Equal(Color.FromArgb(red, green, blue).ToArgb(), picture.GetPixel(9, 20).ToArgb());
             int background = picture.GetPixel(199, 10).ToArgb();
-            Assert.Contains(Enumerable.Range(18, 100 * size.Height), n => picture.GetPixel(18 + n % 100, 10 + n / 100).ToArgb() != background);
+            Assert.Contains(Enumerable.Range(0, 100 * size.Height), n => picture.GetPixel(18 + n % 100, 10 + n / 100).ToArgb() != background);
         }
     }
 
