@@ -114,7 +114,8 @@ namespace ShellMenu
             e.Graphics.DrawImage(im, 1, y + 2, 16, 16);
             im.Dispose();
 
-            e.Graphics.DrawString(e.MenuItem.Caption, SystemInformation.MenuFont, new SolidBrush(e.ForeColor), 17, y + 2);
+            using (SolidBrush brush = new SolidBrush(e.ForeColor))
+                e.Graphics.DrawString(e.MenuItem.Caption, SystemInformation.MenuFont, brush, 17, y + 2);
 
 
             e.DrawFocusRectangle();
