@@ -1,4 +1,4 @@
-// Stand-in for StringTable, through which the obfuscated build hides 003_Security's own strings.
+// Stand-in for StringTable, through which the obfuscated build hides Security's own strings.
 // It decodes nothing: every id gives an empty string.
 namespace Security
 {

@@ -1,5 +1,5 @@
 // Stand-in for the commercial KellermanSoftware.EncryptionLibrary, which no package registry
-// serves: only the members that 003_Security's KeyGenerator calls.
+// serves: only the members that Security's KeyGenerator calls.
 using System.Security.Cryptography;
 using System.Text;
 

@@ -1,4 +1,4 @@
-// Stand-in for the LogicNP EZShellExtensions library, through which Explorer loads 001_ShellMenu,
+// Stand-in for the LogicNP EZShellExtensions library, through which Explorer loads ShellMenu,
 // and which no package registry serves: the members ShellMenu calls, and the few public calls
 // through which a host (Explorer's part) drives a handler.
 using System;

@@ -1,5 +1,5 @@
 // Stand-in for the product's program encrypt.exe, which is not part of this code: it loads the
-// record that 001_ShellMenu saved for it and prints the action and each file.
+// record that ShellMenu saved for it and prints the action and each file.
 using System;
 using ShellMenuData;
 

@@ -1,4 +1,4 @@
-// Example start for 001_ShellMenu, doing Explorer's part and no more. Given a verb and paths, it
+// Example start for ShellMenu, doing Explorer's part and no more. Given a verb and paths, it
 // initializes ShellMenu for the paths, prints the menu, draws it into menu.png and executes the
 // item with that verb. Given register or unregister, it calls ShellMenu's [ComRegisterFunction]
 // or [ComUnregisterFunction] method as regasm would.

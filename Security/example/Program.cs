@@ -1,4 +1,4 @@
-// Example start for 003_Security: the encryption library's user name and licence key, then one or
+// Example start for Security: the encryption library's user name and licence key, then one or
 // more user names; prints each user's registration key.
 using System;
 using Security;
