@@ -23,7 +23,7 @@ namespace ShellMenu
         public static string AppPath = Path.GetDirectoryName(Assembly.GetAssembly(typeof(ShellMenu)).Location);
 
         private const string EncryptIconResourceName = "EncryptIcon";
-        private const string ShredFileIconResourceName = "ShredIcon";
+        private const string ShredIconResourceName = "ShredIcon";
 
         protected override bool OnInitialize()
         {
@@ -91,7 +91,7 @@ namespace ShellMenu
 
             if (verb == CommandLineActions.Shred)
             {
-                DrawIconForMenuItem(e, ShredFileIconResourceName);
+                DrawIconForMenuItem(e, ShredIconResourceName);
             }
             else
             {
@@ -99,17 +99,13 @@ namespace ShellMenu
             }
 
         }
-        public void DrawIconForMenuItem(LogicNP.EZShellExtensions.EZSDrawItemEventArgs e, string filename)
+        public void DrawIconForMenuItem(LogicNP.EZShellExtensions.EZSDrawItemEventArgs e, string iconResourceName)
         {
             e.DrawBackground();
-            int w, h, y;
-
-            w = e.Bounds.Width;
-            h = e.Bounds.Height;
-            y = e.Bounds.Top;
+            int y = e.Bounds.Top;
 
             //Drawing the icons
-            Bitmap im = new Bitmap(EEIcons.ResourceManager.GetObject(filename) as Bitmap);
+            Bitmap im = new Bitmap(EEIcons.ResourceManager.GetObject(iconResourceName) as Bitmap);
             im.MakeTransparent(Color.FromArgb(240, 240, 240));
             e.Graphics.DrawImage(im, 1, y + 2, 16, 16);
             im.Dispose();
